@@ -94,6 +94,14 @@ public class CalculateGameStats : MonoBehaviour {
 		totalScore = 0;
     }
     
+	public void OnClickShareScore(){
+		gm.facebookManager.newHighScore(int.Parse(newScoreLabel.text));
+	}
+
+	public void OnClickShareLevel(){
+		gm.facebookManager.newLevel();
+	}
+
 	void Start () {
 		currHighScore.text = UserManager.highScore.ToString();
 	}

@@ -101,6 +101,17 @@ public class item : MonoBehaviour {
 		if(this.imActive)
 			iTween.ScaleTo(this.gameObject,new Vector3(1f,1f,0),0.2f);
 	}
+
+	void OnClick(){
+		transform.parent.GetComponent<map>().rotateItems(myPosX, myPosY);
+	}
+
+	void OnHover(bool isOver){
+		if(isOver)
+			onRollOver();
+		else
+			onRollOut();
+	}
 	
 	public void Found(){
 		this.imActive = false;
