@@ -22,6 +22,7 @@ public static class host {
 		engine.build = scenes.build;
 		engine.levels = scenes.levels;
 		engine.load(scene);
+		engine.frame();
 		return screen();
 	}
 

@@ -5,8 +5,8 @@ using Xunit;
 public class start : play {
 	[Fact]
 	public void splash_fades_into_the_main_menu_of_a_new_player(){
-		Assert.Contains("splash brightness: 0.00", host.start("splash"));
-		Assert.Contains("splash brightness: 0.75", run("wait 0.5"));
+		Assert.Contains("splash brightness: 0.03", host.start("splash"));
+		Assert.Contains("splash brightness: 0.77", run("wait 0.5"));
 		string menu = run("wait 5");
 		foreach(string shown in new[] { "== mainmenu ==", "Level: 1\n", "LevelProcent: 0%", "Coins: 0\n", "shards shown: 5, XP bar width: 20", "HighScore: 0\n" })
 			Assert.Contains(shown, menu);
