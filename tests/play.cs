@@ -29,4 +29,18 @@ public class play {
 			}
 		for(int i = 0; i < cells.Length; i += 2) at(cells[i], cells[i + 1]).setType(type);
 	}
+
+	// a round from the main menu that clears one column of nine with a coin on it, for 1260 points
+	protected static string playRound(){
+		UserManager.coinsToBeAdded = 0;
+		PlayerPrefs.SetInt("curr_xp", 100);
+		PlayerPrefs.SetInt("score", 100);
+		host.start("mainmenu");
+		run("wait 0.3", "click Next");
+		field(5, 0, 0, 0, 1, 0, 2, 0, 3, 0, 4, 0, 5, 0, 6, 0, 7, 0, 8);
+		at(0, 4).setCoin();
+		run("wait 1.2");
+		field(0);
+		return run("wait 16");
+	}
 }

@@ -82,20 +82,6 @@ public class round : play {
 }
 
 public class end : play {
-	// a round from the main menu that clears one column of nine with a coin on it, for 1260 points
-	static string playRound(){
-		UserManager.coinsToBeAdded = 0;
-		PlayerPrefs.SetInt("curr_xp", 100);
-		PlayerPrefs.SetInt("score", 100);
-		host.start("mainmenu");
-		run("click Next");
-		field(5, 0, 0, 0, 1, 0, 2, 0, 3, 0, 4, 0, 5, 0, 6, 0, 7, 0, 8);
-		at(0, 4).setCoin();
-		run("wait 1.2");
-		field(0);
-		return run("wait 16");
-	}
-
 	[Fact]
 	public void time_up_counts_the_round_into_the_stats_and_saves_them(){
 		string stats = playRound();
