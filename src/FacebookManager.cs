@@ -13,6 +13,7 @@ public class FacebookManager : MonoBehaviour {
 	private Texture myProfilePic;
 	public UIManager uiManager;
 	public bool IsConnected;
+	private int retries;
 
 	List<myFriends> friends = new List<myFriends>();
 
@@ -47,6 +48,7 @@ public class FacebookManager : MonoBehaviour {
 
 	private void ShowUser(){
 
+		retries = 0;
 		FB.API ("/me/", Facebook.HttpMethod.GET, GetMyProfileName);
 		FB.API(GetPictureURL("me", 128, 128), Facebook.HttpMethod.GET, GetMyPicture);
 
@@ -61,7 +63,12 @@ public class FacebookManager : MonoBehaviour {
 		uiManager.Loading("Receiving profile name");
 		
 		if (response.Error != null){
-			FB.API ("/me/", Facebook.HttpMethod.GET, GetMyProfileName);
+			if(retries++ < 3){
+				FB.API ("/me/", Facebook.HttpMethod.GET, GetMyProfileName);
+			}else{
+				writeError(response.Error);
+				uiManager.Loading_End();
+			}
 			return;
 		}
 		
@@ -89,13 +96,18 @@ public class FacebookManager : MonoBehaviour {
 	private void GetMyPicture(FBResult response){
 
 		if (response.Error != null){
-			FB.API(GetPictureURL("me", 128, 128), Facebook.HttpMethod.GET, GetMyPicture);
+			if(retries++ < 3){
+				FB.API(GetPictureURL("me", 128, 128), Facebook.HttpMethod.GET, GetMyPicture);
+			}else{
+				writeError(response.Error);
+				uiManager.Loading_End();
+			}
 			return;
 		}
 		
 		myProfilePic = response.Texture;
 		
-		if(this.myProfile.Count>0)
+		if(this.myProfile != null && this.myProfile.Count>0)
 			setMyProfile();
 	}
 
@@ -113,7 +125,12 @@ public class FacebookManager : MonoBehaviour {
 	private IEnumerator userProgress(){
 		WWW www = new WWW("http://www.puzzlegame.example/api/user.php?user_id=" + FB.UserId.ToString() + "&t=" + UnityEngine.Random.Range(0,100).ToString());
 		yield return www;
-		string[] data = www.text.Split('*');
+		string[] data = string.IsNullOrEmpty(www.error) ? www.text.Split('*') : new string[0];
+		if(data.Length < 7){
+			writeError("Could not get the user progress: " + (www.error ?? www.text));
+			uiManager.Loading_End();
+			yield break;
+		}
 		setStatsFromDb(data);
 	}
 
@@ -133,6 +150,8 @@ public class FacebookManager : MonoBehaviour {
 	private void getScoreList(FBResult response){
 		if(response.Error!=null){
 			FbDebug.Log("Something went wrong with getting the scores");
+			uiManager.Loading_End();
+			uiManager.updateUI();
 			return;
 		}
 		var dict = Json.Deserialize(response.Text) as Dictionary<string,object>;

@@ -77,14 +77,14 @@ public class GameManager : MonoBehaviour {
 		System.DateTime now = UserManager.shardTime;
 		System.DateTime max = System.DateTime.Now;
 		if(now < max){
-			now = System.DateTime.Now;
+			now = max;
 		}
 		if(add){
 			now = now.AddMinutes(7);
 			PlayerPrefs.SetString( "shards", now.ToString());
 		}
 		UserManager.shardTime = now;
-		return Mathf.FloorToInt((now - max).Minutes/7.0f);
+		return Mathf.CeilToInt((float)(now - max).TotalMinutes/7.0f);
 	}
 
 	public void updateShards(){

@@ -52,8 +52,8 @@ public class UIManager : MonoBehaviour {
 	}
 
 	public void setShards(){
-		for(int i =0; i < UserManager.shards; i ++){
-			this.shards[i].enabled = true;
+		for(int i =0; i < this.shards.Length; i ++){
+			this.shards[i].enabled = i < UserManager.shards;
 		}
 	}
 

@@ -22,9 +22,11 @@ public static class UserManager{
 			yield return w;
 			
 			if(!string.IsNullOrEmpty(w.error)){
-				Debug.Log("error");
+				Debug.Log("error: " + w.error + ", the stats are kept on this device");
+				online = false;
 			}
-		}else{
+		}
+		if(!online){
 			PlayerPrefs.SetInt("lvl",lvl);
 			PlayerPrefs.SetInt("curr_xp",curr_xp);
 			PlayerPrefs.SetInt("coins",coins);

@@ -167,7 +167,7 @@ public class mainMenuButtons : MonoBehaviour {
 	IEnumerator ShardCounter(){
 		while(true){
 			System.TimeSpan tspan = (UserManager.shardTime - System.DateTime.Now);
-			int mins = tspan.Minutes - (7*Mathf.FloorToInt(tspan.Minutes/7.0f));
+			int mins = (int)tspan.TotalMinutes - (7*Mathf.FloorToInt((int)tspan.TotalMinutes/7.0f));
 			int sec  = tspan.Seconds;
 			Shard_Timer.text = mins.ToString()+":"+((sec.ToString().Length == 1) ? "0" +sec.ToString() : sec.ToString());
 			gameManager.updateShards();

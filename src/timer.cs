@@ -40,8 +40,8 @@ public class timer : MonoBehaviour {
 	void Update(){
 		if ( ! running ) return;
 		if ( ! timeFinished ) {
-			// Rounded, so the label reads 0 in the last half second just before the round ends.
-			int countDown = Mathf.RoundToInt( timeToPas-Time.time );
+			// Rounded up, so the label reads 1 in the last second and the round ends at 0.
+			int countDown = Mathf.CeilToInt( timeToPas-Time.time );
 			
 			if ( countDown > 0 ) {
 				myTimer.text = countDown.ToString();

@@ -25,6 +25,7 @@ public static class FB {
 	const string file = "facebook.txt";
 	public static bool IsLoggedIn;
 	public static string UserId;
+	public static string failing; // set by a test: Graph calls to this path answer with an error
 
 	static List<string[]> players(){
 		if(!File.Exists(file)) File.WriteAllText(file, "1000\tGuest\tPlayer\t0\n");
@@ -43,7 +44,9 @@ public static class FB {
 		List<string[]> all = players();
 		string path = query.Split('?')[0];
 		FBResult r = new FBResult();
-		if(method == Facebook.HttpMethod.POST && path == "/me/scores"){
+		if(path == failing){
+			r.Error = "cannot reach " + path;
+		}else if(method == Facebook.HttpMethod.POST && path == "/me/scores"){
 			all[0][3] = formData["score"];
 			File.WriteAllLines(file, all.Select(p => string.Join("\t", p)));
 			r.Text = "true";

@@ -7,9 +7,11 @@ using UnityEngine;
 
 public static class gameserver {
 	const string api = "http://www.puzzlegame.example/api/", file = "gameserver.txt";
+	public static bool down; // set by a test: the server answers nothing, as when it cannot be reached
 
 	/// <summary>The page's answer to a WWW request, or null for a page it does not serve.</summary>
 	public static string answer(string url, WWWForm form){
+		if(down) return null;
 		List<string[]> players = File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('*')).ToList() : new List<string[]>();
 		if(url == api + "save.php"){
 			Dictionary<string, string> f = form.fields;

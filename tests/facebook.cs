@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -31,6 +32,27 @@ public class facebook : play {
 		string menu = run("click MainMenu", "wait 0.2");
 		foreach(string shown in new[] { "Name: Anna Berg / Score: 1260\nFriendScore(Clone)/Rank: 2", "Player/HighScore: 1260\n", "Level: 3\n", "LevelProcent: 53%", "Coins: 81\n" })
 			Assert.Contains(shown, menu);
+		run("click Next");
+		gameserver.down = true;
+		run("wait 16");
+		Assert.Equal(new[] { UserManager.lvl, UserManager.curr_xp, UserManager.coins }, new[] { "lvl", "curr_xp", "coins" }.Select(k => PlayerPrefs.GetInt(k, -1)));
+	}
+
+	[Fact]
+	public void a_failed_step_of_signing_in_ends_the_loading_and_leaves_the_facebook_button(){
+		host.start("mainmenu");
+		FB.failing = "/me/";
+		string profile = run("click Facebook", "wait 0.2");
+		Assert.DoesNotContain("LoaderText", profile);
+		Assert.Contains("buttons: Next, Shop, Facebook", profile);
+		gameserver.down = true;
+		FB.failing = null;
+		Assert.DoesNotContain("LoaderText", run("click Facebook", "wait 0.2"));
+		gameserver.down = false;
+		FB.failing = "/app/scores";
+		string stats = run("click Facebook", "wait 0.2");
+		Assert.DoesNotContain("LoaderText", stats);
+		Assert.Contains("Level: 3\n", stats);
 	}
 
 	[Fact]

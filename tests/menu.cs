@@ -11,10 +11,12 @@ public class menu : play {
 	public void used_shards_count_down_and_none_left_opens_the_no_shards_panel(){
 		PlayerPrefs.SetString("shards", DateTime.Now.AddMinutes(20).ToString());
 		string before = host.start("mainmenu");
-		Assert.Contains("shards shown: 3", before);
+		Assert.Contains("shards shown: 2", before);
 		Assert.NotEqual("", shardTimer(before));
 		Thread.Sleep(1100);
 		Assert.NotEqual(shardTimer(before), shardTimer(run("wait 0.5")));
+		GameObject.FindWithTag("manager").GetComponent<GameManager>().HandleShards(true);
+		Assert.Contains("shards shown: 1", run("wait 0.5"));
 		PlayerPrefs.SetString("shards", DateTime.Now.AddMinutes(40).ToString());
 		Assert.Contains("shards shown: 0", host.start("mainmenu"));
 		Assert.Contains("buttons: CloseShards", run("click Next"));

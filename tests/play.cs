@@ -8,6 +8,8 @@ using Xunit;
 public class play {
 	public play(){
 		foreach(string file in new[] { "playerprefs.txt", "facebook.txt", "gameserver.txt" }) File.Delete(file);
+		gameserver.down = false;
+		FB.failing = null;
 	}
 
 	// runs the commands through the host and gives the last screen

@@ -13,7 +13,7 @@ public class round : play {
 		Assert.Contains("analytics: screen Game Field", field);
 		Assert.Equal(63, map.GameItems.Cast<GameObject>().Count(g => g.GetComponent<item>().getItemType() is >= 1 and <= 6));
 		Assert.NotEqual("", PlayerPrefs.GetString("shards", ""));
-		Assert.Contains("UI Root/Timer: 9\n", run("wait 1"));
+		Assert.Contains("UI Root/Timer: 9\n", run("wait 1.5"));
 	}
 
 	[Fact]
@@ -76,7 +76,7 @@ public class round : play {
 			at(2, 0).setModifier(modifierAndCleared[0]);
 			string screen = run("wait 0.6");
 			Assert.Equal(modifierAndCleared[1], cleared());
-			if(modifierAndCleared[0] == 2) Assert.Contains("Timer: 14\n", screen);
+			if(modifierAndCleared[0] == 2) Assert.Contains("Timer: 15\n", screen);
 		}
 	}
 }
@@ -95,7 +95,7 @@ public class end : play {
 	public void the_main_menu_button_shows_an_ad_and_the_new_progress(){
 		playRound();
 		string menu = run("click MainMenu");
-		foreach(string shown in new[] { "ad: interstitial shown", "analytics: screen Main Menu", "Level: 2\n", "LevelProcent: 4%", "Coins: 11\n", "HighScore: 1260\n" })
+		foreach(string shown in new[] { "ad: interstitial shown", "analytics: screen Main Menu", "shards shown: 4", "Level: 2\n", "LevelProcent: 4%", "Coins: 11\n", "HighScore: 1260\n" })
 			Assert.Contains(shown, menu);
 	}
 }
