@@ -55,19 +55,3 @@ public class modifiers : MonoBehaviour {
         }
     }
 }
-
-public class myitem : item {
-	
-	// Use this for initialization
-	void Start () {
-	}
-	
-	// Update is called once per frame
-	void Update () {
-	
-	
-	}
-	
-	
-	
-}
