@@ -74,17 +74,17 @@ public class GameManager : MonoBehaviour {
 
 	public int HandleShards(bool add){
 
-		System.DateTime now = UserManager.shardTime;
-		System.DateTime max = System.DateTime.Now;
-		if(now < max){
-			now = max;
+		System.DateTime shardTime = UserManager.shardTime;
+		System.DateTime now = System.DateTime.Now;
+		if(shardTime < now){
+			shardTime = now;
 		}
 		if(add){
-			now = now.AddMinutes(7);
-			PlayerPrefs.SetString( "shards", now.ToString());
+			shardTime = shardTime.AddMinutes(7);
+			PlayerPrefs.SetString( "shards", shardTime.ToString());
 		}
-		UserManager.shardTime = now;
-		return Mathf.CeilToInt((float)(now - max).TotalMinutes/7.0f);
+		UserManager.shardTime = shardTime;
+		return Mathf.CeilToInt((float)(shardTime - now).TotalMinutes/7.0f);
 	}
 
 	public void updateShards(){

@@ -55,10 +55,10 @@ public class item : MonoBehaviour {
 		}
 	}
 
-	public void setModifier(int modifierCount){
-		if(modifierCount > 0){
-			modifier = modifierCount;
-			this.modifierGraphics.GetComponent<SpriteRenderer>().sprite = modifiers[modifierCount-1];
+	public void setModifier(int modifierType){
+		if(modifierType > 0){
+			modifier = modifierType;
+			this.modifierGraphics.GetComponent<SpriteRenderer>().sprite = modifiers[modifierType-1];
 			this.modifierGraphics.GetComponent<SpriteRenderer>().enabled = true;
 		}else{
 			this.modifier = 0;

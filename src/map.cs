@@ -59,15 +59,15 @@ public class map : MonoBehaviour {
 	// the more items you remove, the more points you win
 	// plus the more multipliers you use, the more points you win
 	void addScore ( int totalItems ) {
-		// Despite the name, this bonus grows with each refill that happened without a rotation in
-		// between; rotateItems resets it to zero.
-		int pointsForItemsRemoved = pointsPerMultiplier * notRotated;
+		// This bonus grows with each refill that happened without a rotation in between;
+		// rotateItems resets it to zero.
+		int pointsForMultipliers = pointsPerMultiplier * notRotated;
 		// Goes negative below five items, so small clears score less than totalItems *
 		// pointsPerItem. Example: 3 items gives -20 per item.
 		int itemsMoreThanFive = (totalItems-5) * pointsPerMultiplier;
 		// Each bonus is multiplied by totalItems again. Example: 8 items with notRotated 2 gives
 		// 800 + 8*30 + 8*20 = 1200.
-		int sum = (totalItems * pointsPerItem) + (totalItems * itemsMoreThanFive) + (totalItems * pointsForItemsRemoved);
+		int sum = (totalItems * pointsPerItem) + (totalItems * itemsMoreThanFive) + (totalItems * pointsForMultipliers);
 		
 		score += sum;
 		scoreLabel.text = score.ToString();
@@ -191,14 +191,14 @@ public class map : MonoBehaviour {
 		this.checkItemsAfter(0.5f);
 	}
 	
-	private void switch_coords ( GameObject @from, GameObject to ) {
-		item fromScript = @from.GetComponent<item>();
+	private void switch_coords ( GameObject from, GameObject to ) {
+		item fromScript = from.GetComponent<item>();
 		item toScript = to.GetComponent<item>();
 		
 		// Both the grid and the items' own coordinates are swapped; they must stay in step because
 		// later scans index the grid by getX/getY.
 		GameItems[fromScript.getX(), fromScript.getY()] = to;
-		GameItems[toScript.getX(), toScript.getY()] = @from;
+		GameItems[toScript.getX(), toScript.getY()] = from;
 
 		int tempX = fromScript.getX();
 		int tempY = fromScript.getY();

@@ -3,26 +3,26 @@ using UnityEngine;
 public class splashscreen : MonoBehaviour {
 	public GameObject Splash;
 	public UILabel l;
-	float c;
+	float brightness;
 	bool flashShown;
 	
 	void Start () {
-		c = 0;
+		brightness = 0;
 		// Tweens a brightness value from black to full white over one second, then starts
 		// showFlash.
-		iTween.ValueTo( Splash, iTween.Hash ( "from", c, "to", 1f, "time", 1f, "onupdatetarget", this.gameObject, "onupdate", "tweenOnUpdateCallBack", "oncompletetarget", this.gameObject, "oncomplete", "showFlash", "easetype", iTween.EaseType.easeOutQuad ) );
+		iTween.ValueTo( Splash, iTween.Hash ( "from", brightness, "to", 1f, "time", 1f, "onupdatetarget", this.gameObject, "onupdate", "tweenOnUpdateCallBack", "oncompletetarget", this.gameObject, "oncomplete", "showFlash", "easetype", iTween.EaseType.easeOutQuad ) );
 	}
 	
 	void tweenOnUpdateCallBack( float newValue ) {
-		c = newValue;
-		Splash.GetComponent<SpriteRenderer>().color = new Color(c, c, c);
+		brightness = newValue;
+		Splash.GetComponent<SpriteRenderer>().color = new Color(brightness, brightness, brightness);
 	}
 	
 	void showFlash () {
 		flashShown = true;
-		c = 1;
+		brightness = 1;
 		// Holds the full image for two seconds, fades it back to black, then loads the main menu.
-		iTween.ValueTo( Splash, iTween.Hash ( "delay", 2, "from", c, "to", 0f, "time", 1f, "onupdatetarget", this.gameObject, "onupdate", "tweenOnUpdateCallBack", "oncompletetarget", this.gameObject, "oncomplete", "showFlashCompleted", "easetype", iTween.EaseType.easeOutQuad ) );
+		iTween.ValueTo( Splash, iTween.Hash ( "delay", 2, "from", brightness, "to", 0f, "time", 1f, "onupdatetarget", this.gameObject, "onupdate", "tweenOnUpdateCallBack", "oncompletetarget", this.gameObject, "oncomplete", "showFlashCompleted", "easetype", iTween.EaseType.easeOutQuad ) );
 	}
 	
 	void showFlashCompleted () {

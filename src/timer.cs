@@ -19,7 +19,7 @@ public class timer : MonoBehaviour {
 	/// <summary>
 	/// Static so that addTime can extend the running countdown without a reference to the timer.
 	/// </summary>
-	private static float timeToPas; // time to pass
+	private static float endTime;
 	
 	// Use this for initialization
 	void Start () {
@@ -27,12 +27,12 @@ public class timer : MonoBehaviour {
 	}
 	
 	public void startTimer () {
-		timeToPas = Time.time + maxTime;
+		endTime = Time.time + maxTime;
 		running = true;
 	}
 
 	public static void addTime ( float time ) {
-		timeToPas += time;
+		endTime += time;
 	}
 	
 	// check if time has not passed.
@@ -41,7 +41,7 @@ public class timer : MonoBehaviour {
 		if ( ! running ) return;
 		if ( ! timeFinished ) {
 			// Rounded up, so the label reads 1 in the last second and the round ends at 0.
-			int countDown = Mathf.CeilToInt( timeToPas-Time.time );
+			int countDown = Mathf.CeilToInt( endTime-Time.time );
 			
 			if ( countDown > 0 ) {
 				myTimer.text = countDown.ToString();
