@@ -30,7 +30,7 @@ public class CalculateGameStats : MonoBehaviour {
 		currentSavedHighScore = UserManager.highScore;
 
         UserManager.coinsWonOnField = 0;
-        UserManager.coins += Mathf.FloorToInt(totalScore / 1000f);
+        UserManager.coins += Mathf.FloorToInt(totalScore / (float)UserManager.coinsBasedOnScore);
         UserManager.coins += coinsWonOnField;
 		
 		// The level must be updated before the stats are uploaded.
@@ -48,7 +48,7 @@ public class CalculateGameStats : MonoBehaviour {
 	void calcLevel(){
 
         // One XP per 200 points, so 2500 points gives 12 XP.
-        int XPforLvl = UserManager.curr_xp + Mathf.FloorToInt(totalScore / 200f);
+        int XPforLvl = UserManager.curr_xp + Mathf.FloorToInt(totalScore / (float)UserManager.xpBasedOnScore);
 		
 		
 		// At most one level per round; the leftover XP carries over.
