@@ -224,8 +224,7 @@ public class FacebookManager : MonoBehaviour {
 
 	private int getScoreFromEntry(object obj){
 		var entry = (Dictionary<string,object>)obj;
-		int resultData = System.Convert.ToInt32(entry["score"]);
-		return resultData;
+		return System.Convert.ToInt32(entry["score"]);
 	}
 	
 	private string GetPictureURL(string facebookID, int? width = null, int? height = null, string type = null) {

@@ -33,12 +33,12 @@ public class UIManager : MonoBehaviour {
 	}
 
 	private void setlvl_procent(){
-		int lvl_procent = Mathf.RoundToInt( ((float)UserManager.curr_xp / (float)UserManager.max_xp)*100.0f );
+		int lvl_procent = Mathf.RoundToInt( ((float)UserManager.curr_xp / UserManager.max_xp)*100.0f );
 		this.lvlProcent.text = lvl_procent.ToString() + "%";
 	}
 
 	private void setlvl_progress_barr(){
-		int lvl_procent = Mathf.RoundToInt( ((float)UserManager.curr_xp / (float)UserManager.max_xp)*100.0f );
+		int lvl_procent = Mathf.RoundToInt( ((float)UserManager.curr_xp / UserManager.max_xp)*100.0f );
 		xpbar xp = this.lvlBar.GetComponent<xpbar>();
 		xp.setXpTo(lvl_procent);
 	}

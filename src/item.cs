@@ -83,9 +83,7 @@ public class item : MonoBehaviour {
 		this.imActive = true;
 	}
 	public string getUniqueID(){
-		string Ux = this.myPosX.ToString();
-		string Uy = this.myPosY.ToString();
-		return Ux + "_" + Uy;
+		return this.myPosX.ToString() + "_" + this.myPosY.ToString();
 	}
 	
 	public static void actionOnType(int itemType, string Action, int newType=0){
